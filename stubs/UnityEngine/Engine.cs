@@ -13,7 +13,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float Step = 1f / 60f;
+        const float Step = 1f / 60f;
         const double Epsilon = 1e-5;
         public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         public static bool quit;
