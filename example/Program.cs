@@ -75,8 +75,7 @@ public static class Program
             return;
         }
         button.onClick();
-        Engine.Release();
-        Engine.Frame(new KeyCode[0]);
+        Play("1");
     }
 
     /// <summary>The time, then each active object with its position, and its text, sprite or animator parameters.</summary>

@@ -76,7 +76,7 @@ namespace UnityEngine
             {
                 if (!r.owner.gameObject.live)
                     routines.Remove(r);
-                else if (routines.Contains(r) && r.due <= Time.now + Epsilon)
+                else if (r.due <= Time.now + Epsilon)
                     Resume(r);
             }
             foreach (var d in destroys.ToList().Where(d => d.due <= Time.now + Epsilon))
@@ -195,8 +195,9 @@ namespace UnityEngine
             ? Axis(KeyCode.LeftArrow, KeyCode.A, KeyCode.RightArrow, KeyCode.D)
             : Axis(KeyCode.DownArrow, KeyCode.S, KeyCode.UpArrow, KeyCode.W);
 
-        static float Axis(KeyCode less, KeyCode lessToo, KeyCode more, KeyCode moreToo) =>
-            (Engine.held.Contains(more) || Engine.held.Contains(moreToo) ? 1 : 0) - (Engine.held.Contains(less) || Engine.held.Contains(lessToo) ? 1 : 0);
+        static float Axis(KeyCode less, KeyCode lessToo, KeyCode more, KeyCode moreToo) => Held(more, moreToo) - Held(less, lessToo);
+
+        static int Held(KeyCode key, KeyCode keyToo) => Engine.held.Contains(key) || Engine.held.Contains(keyToo) ? 1 : 0;
     }
 
     public enum KeyCode { Space, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, W, S, R, Q, Escape }
