@@ -90,8 +90,10 @@ public class enemy : MonoBehaviour
             // Stopping movement keeps the death animation in place during the 2.6 second delay
             // before the object is removed.
             _speed = 0f;
+            // A dying enemy fires no more.
+            _CanFire = float.MaxValue;
             _EnemyAudio.Play();
-
+            Destroy(GetComponent<Collider2D>());
             Destroy(this.gameObject,2.6f);
         }
         else if (other.tag=="Laser")
@@ -109,6 +111,7 @@ public class enemy : MonoBehaviour
             //to disable the colider
             _anim.SetTrigger("OnEnemyDeath");
             _speed = 0f;
+            _CanFire = float.MaxValue;
             _EnemyAudio.Play();
             // Removing the collider stops further lasers from scoring this enemy twice while it
             // plays its death animation.

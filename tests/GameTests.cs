@@ -226,6 +226,10 @@ public class GameTests
         Load(1);
         Program.Play("1");
         Ram();
+        // The dying enemy neither fires nor hurts the ship that leaves and meets it again.
+        Assert.Equal(0, Count("Enemy_Laser(Clone)"));
+        Program.Play("D 20");
+        Program.Play("A 20");
         Assert.Equal("Lives_2", Lives);
         Assert.NotNull(Find("Left_Engine"));
         Assert.Null(Find("Right_Engine"));
