@@ -76,6 +76,7 @@ public class Laser : MonoBehaviour
             {
                 player.damage();
             }
+            Destroy(this.gameObject);
         }
     }
 

@@ -14,11 +14,13 @@ public class MyPlayer : MonoBehaviour
     private SpawnManager _spwanmanager;
 
     private bool _tripleShootOn = false;
+    private int _tripleShootPickups = 0;
     [SerializeField]
     private GameObject _TripleShootPrefab;
 
     private bool _SpeedBoostOn = false;
     private bool _SheildOn = false;
+    private int _shieldPickups = 0;
     private int _speedMultiplyer = 2;
     [SerializeField]
     private GameObject _LaserPrefab;
@@ -167,8 +169,8 @@ public class MyPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Picking up another power-up while one is running starts a second timer, so the first timer
-    /// can end the effect early.
+    /// Picking up another triple shot while one is running starts a second timer, and only the
+    /// newest timer ends the effect.
     /// </summary>
     public void TripleShootActive()
     {
@@ -179,10 +181,16 @@ public class MyPlayer : MonoBehaviour
 
     IEnumerator TripleShootpowerdownroutine()
     {
-        // The loop runs once: it waits 6 seconds, clears the flag and ends.
+        // The loop runs once: it waits 6 seconds, clears the flag and ends, unless a newer pick-up
+        // has started its own timer.
+        int pickup = ++_tripleShootPickups;
         while (_tripleShootOn)
         {
             yield return new WaitForSeconds(6f);
+            if (pickup != _tripleShootPickups)
+            {
+                yield break;
+            }
             _tripleShootOn = false;
         }
         
@@ -216,7 +224,12 @@ public class MyPlayer : MonoBehaviour
     /// </summary>
     IEnumerator ShieldPowerDownRoutine()
     {
+        int pickup = ++_shieldPickups;
         yield return new WaitForSeconds(6f);
+        if (pickup != _shieldPickups)
+        {
+            yield break;
+        }
         _SheildOn = false;
         _ShieldVisuals.SetActive(false);
     }
