@@ -40,6 +40,7 @@ public class Asteroid : MonoBehaviour
             Instantiate(_Explosion, transform.position, Quaternion.identity);
             Destroy(collision.gameObject);
             _spwanManager.startSpwaning();
+            Destroy(GetComponent<Collider2D>());
             // The 0.25 second delay lets the explosion spawn over the asteroid before it vanishes.
             Destroy(this.gameObject,0.25f);
         }

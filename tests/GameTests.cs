@@ -104,7 +104,10 @@ public class GameTests
         Assert.Equal(1, Count("Explosion(Clone)"));
         Assert.NotNull(Find("Asteroid"));
         Assert.Equal(0, Count("Laser(Clone)"));
-        Program.Play("15");
+        // The next shot passes the dying asteroid: one explosion, and the waves start once.
+        Program.Play("2");
+        Program.Play("Space");
+        Program.Play("12");
         Assert.Null(Find("Asteroid"));
         Program.Play("130");
         Assert.Equal(1, Count("Explosion(Clone)"));
