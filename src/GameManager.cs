@@ -27,6 +27,7 @@ public class GameManager : MonoBehaviour
         //we will restart the current level by pressing R  
         if (Input.GetKeyDown(KeyCode.R)==true && _isgameover)
         {
+            Time.timeScale = 1f;
             SceneManager.LoadScene(1);
         }
         //quit by clicking q

@@ -275,6 +275,14 @@ public class GameTests
         Assert.Equal(0f, Ship.x);
         Assert.Equal("Lives_3", Lives);
         Assert.NotNull(Find("Asteroid"));
+        // Restarting from the pause menu lets the new level run.
+        Ram();
+        Ram();
+        Ram();
+        Program.Play("Escape");
+        Program.Play("R");
+        Program.Play("D 15");
+        Assert.Equal(1f, Ship.x, 3);
     }
 
     [Fact]
