@@ -10,18 +10,18 @@ public class enemy : MonoBehaviour
     [SerializeField]
     private AudioClip _EnemyExplosionAudio;
     private AudioSource _EnemyAudio;
-    private MyPlayer _score;
+    private MyPlayer _player;
     [SerializeField]
     private GameObject _LaserPrefab;
     // Start is called before the first frame update
     void Start()
     {
-        _score = GameObject.Find("Player").GetComponent<MyPlayer>();
+        _player = GameObject.Find("Player").GetComponent<MyPlayer>();
         _EnemyAudio = GetComponent<AudioSource>();
 
-        if (_score == null)
+        if (_player == null)
         {
-            Debug.Log("_score is null-Dev");
+            Debug.Log("_player is null-Dev");
         }
 
         _anim = GetComponent<Animator>();
@@ -101,9 +101,9 @@ public class enemy : MonoBehaviour
             
             Destroy(other.gameObject);
 
-            if (_score!=null)
+            if (_player!=null)
             {
-                _score.AddToScore(10);
+                _player.AddToScore(10);
             }
            
        
