@@ -18,7 +18,7 @@ public class SpawnManager : MonoBehaviour
         // Each call starts two more loops, so every asteroid hit by a laser adds another enemy and
         // power-up stream.
         StartCoroutine(SpwanEnemyRoutine());
-        StartCoroutine(SpawnTrippleShootPowerUp());
+        StartCoroutine(SpawnPowerUpRoutine());
     }
 
 
@@ -29,23 +29,23 @@ public class SpawnManager : MonoBehaviour
         // at most one more object.
         while (_StopSpwaning == false)
         {
-            Vector3 posttospwan = new Vector3(Random.Range(-9.3f, 9.3f), 7.2f, 0f);
-            var newenemy = Instantiate(_EnemyPrefab, posttospwan, Quaternion.identity);
+            Vector3 posToSpawn = new Vector3(Random.Range(-9.3f, 9.3f), 7.2f, 0f);
+            var newenemy = Instantiate(_EnemyPrefab, posToSpawn, Quaternion.identity);
             newenemy.transform.parent = _enemycontainer.transform;
             yield return new WaitForSeconds(5.0f);
         }
     }
 
-    IEnumerator SpawnTrippleShootPowerUp()
+    IEnumerator SpawnPowerUpRoutine()
     {
         yield return new WaitForSeconds(3f);
         while (_StopSpwaning == false)
         {
-            Vector3 posttospwan = new Vector3(Random.Range(-9.2f, 9.2f), 7.7f, 0f);
+            Vector3 posToSpawn = new Vector3(Random.Range(-9.2f, 9.2f), 7.7f, 0f);
             // The upper bound of 3 is exclusive, so PowerUps needs at least three entries,
             // numbered 0 to 2.
-            int rndmPUp = Random.Range(0, 3);
-            Instantiate(PowerUps[rndmPUp],posttospwan,Quaternion.identity);
+            int randomPowerUp = Random.Range(0, 3);
+            Instantiate(PowerUps[randomPowerUp],posToSpawn,Quaternion.identity);
             // A new power-up appears every 7 to 13 seconds.
             yield return new WaitForSeconds(Random.Range(7.0f,13f));
         }
